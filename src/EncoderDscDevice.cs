@@ -632,7 +632,7 @@ namespace ASCOM.EncoderDsc
 
             // Step Three - Get the encoder and equatorial position of the first alignment star
             SelectAlignmentStarDialogForm selAlingStarDialog =
-                new SelectAlignmentStarDialogForm();
+                new SelectAlignmentStarDialogForm(this.m_settings);
             // One dialog instance serves both stars, and the flag switches it between them.
             selAlingStarDialog.IsFirstAlignmentStar = true;
             if (selAlingStarDialog.ShowDialog() == DialogResult.Cancel)

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace ASCOM.EncoderDsc.Tests
+{
+    /// <summary>
+    /// Answers the windows that the driver opens, as a user would: a Windows Forms timer on the
+    /// test's thread ticks inside the driver's modal loops and hands each newly shown window to the
+    /// next answer in turn.
+    /// </summary>
+    internal sealed class Ui : IDisposable
+    {
+        private readonly Queue<Action<Form>> m_answers;
+        private readonly Timer m_timer = new Timer();
+        private List<Form> m_visible = new List<Form>();
+        public readonly List<string> Seen = new List<string>();
+
+        public Ui(params Action<Form>[] a_answers)
+        {
+            m_answers = new Queue<Action<Form>>(a_answers);
+            m_timer.Interval = 100;
+            m_timer.Tick += Tick;
+            m_timer.Start();
+        }
+
+        /// <summary>
+        /// A window counts as new when it is shown and was not at the last tick, so a window shown
+        /// again gets the next answer too. The answer runs after the tick, outside it.
+        /// </summary>
+        private void Tick(object sender, EventArgs e)
+        {
+            List<Form> visible = new List<Form>();
+            Form shown = null;
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form.Visible)
+                {
+                    visible.Add(form);
+                    if (!m_visible.Contains(form))
+                    {
+                        shown = form;
+                    }
+                }
+            }
+            m_visible = visible;
+            if (shown == null || m_answers.Count == 0)
+            {
+                return;
+            }
+            Seen.Add(shown.Text + ": " + MessageText(shown));
+            Action<Form> answer = m_answers.Dequeue();
+            shown.BeginInvoke(new MethodInvoker(delegate { answer(shown); }));
+        }
+
+        public static T Find<T>(Form a_form, string a_sName) where T : Control
+        {
+            return (T)a_form.Controls.Find(a_sName, true)[0];
+        }
+
+        public static void Press(Form a_form, string a_sText)
+        {
+            foreach (Control control in All(a_form))
+            {
+                if (control is Button && control.Text.Trim() == a_sText)
+                {
+                    ((Button)control).PerformClick();
+                    return;
+                }
+            }
+            throw new InvalidOperationException("No button " + a_sText + " on " + a_form.Text);
+        }
+
+        public static string MessageText(Form a_form)
+        {
+            // Mono's message box paints its text; the form keeps it in a private field
+            System.Reflection.FieldInfo field = a_form.GetType().GetField("msgbox_text",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            string text = (field == null) ? "" : (string)field.GetValue(a_form);
+            foreach (Control control in All(a_form))
+            {
+                if (!(control is Button))
+                {
+                    text += control.Text;
+                }
+            }
+            return text;
+        }
+
+        private static IEnumerable<Control> All(Control a_parent)
+        {
+            foreach (Control control in a_parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in All(control))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            m_timer.Dispose();
+        }
+    }
+}
