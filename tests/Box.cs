@@ -19,6 +19,9 @@ namespace ASCOM.EncoderDsc.Tests
 
         public Box(int a_iAzimuth, int a_iAltitude)
         {
+            // The driver's 100 ms position timer runs on the thread pool, which the test runner and
+            // this class's output reader also take threads from
+            System.Threading.ThreadPool.SetMinThreads(16, 16);
             ProcessStartInfo info = new ProcessStartInfo("mono",
                 "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EncoderBox.exe") + "\" " + Port + " " + a_iAzimuth + " " + a_iAltitude);
             info.WorkingDirectory = Environment.CurrentDirectory;

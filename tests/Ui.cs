@@ -13,7 +13,7 @@ namespace ASCOM.EncoderDsc.Tests
     {
         private readonly Queue<Action<Form>> m_answers;
         private readonly Timer m_timer = new Timer();
-        private List<Form> m_visible = new List<Form>();
+        private readonly List<Form> m_answered = new List<Form>();
         public readonly List<string> Seen = new List<string>();
 
         public Ui(params Action<Form>[] a_answers)
@@ -25,32 +25,38 @@ namespace ASCOM.EncoderDsc.Tests
         }
 
         /// <summary>
-        /// A window counts as new when it is shown and was not at the last tick, so a window shown
-        /// again gets the next answer too. The answer runs after the tick, outside it.
+        /// A window gets an answer each time it is shown: it counts as answered until it is
+        /// hidden. The answer runs after the tick, outside it.
         /// </summary>
         private void Tick(object sender, EventArgs e)
         {
-            List<Form> visible = new List<Form>();
             Form shown = null;
             foreach (Form form in Application.OpenForms)
             {
-                if (form.Visible)
+                if (form.Visible && !m_answered.Contains(form))
                 {
-                    visible.Add(form);
-                    if (!m_visible.Contains(form))
-                    {
-                        shown = form;
-                    }
+                    shown = form;
                 }
             }
-            m_visible = visible;
             if (shown == null || m_answers.Count == 0)
             {
                 return;
             }
+            m_answered.Add(shown);
+            shown.VisibleChanged += Hidden;
             Seen.Add(shown.Text + ": " + MessageText(shown));
             Action<Form> answer = m_answers.Dequeue();
             shown.BeginInvoke(new MethodInvoker(delegate { answer(shown); }));
+        }
+
+        private void Hidden(object sender, EventArgs e)
+        {
+            Form form = (Form)sender;
+            if (!form.Visible)
+            {
+                form.VisibleChanged -= Hidden;
+                m_answered.Remove(form);
+            }
         }
 
         public static T Find<T>(Form a_form, string a_sName) where T : Control
