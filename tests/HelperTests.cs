@@ -38,6 +38,19 @@ namespace ASCOM.EncoderDsc.Tests
         }
 
         [Fact]
+        public void HelpDocumentStandsBesideTheDriver()
+        {
+            // The setup window's Help button looks in the folder of the driver's code base
+            string folder = Path.GetDirectoryName(new Uri(typeof(Telescope).Assembly.CodeBase).LocalPath);
+            byte[] start = new byte[5];
+            using (FileStream file = File.OpenRead(Path.Combine(folder, "EncoderDscHelp.pdf")))
+            {
+                file.Read(start, 0, 5);
+            }
+            Assert.Equal("%PDF-", System.Text.Encoding.ASCII.GetString(start));
+        }
+
+        [Fact]
         public void LogAppendsATimeStampedLine()
         {
             string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
