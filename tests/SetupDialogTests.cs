@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -54,6 +56,61 @@ namespace ASCOM.EncoderDsc.Tests
             Assert.Contains("Aperture Diameter must greater than 0", ui.Seen[1]);
             Assert.Equal(0.3, telescope.ApertureDiameter);
             Assert.Equal("0.3", Profiles.Get("ApertureDiameter"));
+        }
+    
+
+        [Theory]
+        [InlineData(150, false)]
+        [InlineData(-150, true)]
+        public void EncoderTestSetsReverseAzimuthFromTheChange(int a_iTurn, bool a_bReversed)
+        {
+            Profiles.Reset("InterfaceType", "JMI NGC-MAX", "AzimuthTicks", "4000");
+            bool bChecked = !a_bReversed;
+            Ui ui;
+            using (Box box = new Box(2000, 1000))
+            {
+                ui = new Ui(f =>
+                    {
+                        // The port must be chosen from the window's list
+                        Ui.Find<ComboBox>(f, "portCombo").SelectedItem = Box.Port;
+                        f.ValidateChildren();
+                        Ui.Press(f, "Test...");
+                        bChecked = Ui.Find<CheckBox>(f, "reverseAzimuthCheckbox").Checked;
+                        Ui.Press(f, "Cancel");
+                    },
+                    f => Ui.Press(f, "OK"),
+                    f => { box.Move(2000 + a_iTurn, 1000); Ui.Press(f, "OK"); },
+                    f => Ui.Press(f, "OK"));
+                using (ui)
+                {
+                    new Telescope().SetupDialog();
+                }
+            }
+            Assert.Contains("Turn your telescope", ui.Seen[2]);
+            Assert.Contains(a_bReversed ? "You need to reverse" : "You do not need to reverse", ui.Seen[3]);
+            Assert.Equal(a_bReversed, bChecked);
+        }
+
+        [Fact]
+        public void CheckingReverseAltitudeAsksForConfirmation()
+        {
+            Profiles.Reset();
+            bool bChecked = true;
+            Ui ui = new Ui(f =>
+                {
+                    CheckBox altitude = Ui.Find<CheckBox>(f, "reverseAltitudeCheckbox");
+                    // As a mouse click does: the box is checked, then Click is raised
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(altitude, new object[] { EventArgs.Empty });
+                    bChecked = altitude.Checked;
+                    Ui.Press(f, "Cancel");
+                },
+                f => Ui.Press(f, "No"));
+            using (ui)
+            {
+                new Telescope().SetupDialog();
+            }
+            Assert.Contains("Are you sure you want to reverse the altitude encoder counts?", ui.Seen[1]);
+            Assert.False(bChecked);
         }
     }
 }
