@@ -1202,17 +1202,17 @@ namespace ASCOM.EncoderDsc
             // on the encoder tick readings.
 
             int azDiff1 = azTicksPrevious - azTicks;
-            // A gap larger than half a revolution is taken the other way round. For example, with
-            // 4000 ticks a difference of 3000 becomes 1000. The result is then non-negative.
+            // A gap larger than half a revolution is taken the other way round, keeping its sign for
+            // Sync. For example, with 4000 ticks a difference of 3000 becomes -1000.
             if (this.Settings.AzimuthTicks < 2 * Math.Abs(azDiff1))
             {
-                azDiff1 = this.Settings.AzimuthTicks - Math.Abs(azDiff1);
+                azDiff1 -= Math.Sign(azDiff1) * this.Settings.AzimuthTicks;
             }
 
             int altDiff1 = altTicksPrevious - altTicks;
             if(this.Settings.AltitudeTicks < 2 * Math.Abs(altDiff1))
             {
-                altDiff1 = this.Settings.AltitudeTicks - Math.Abs(altDiff1);
+                altDiff1 -= Math.Sign(altDiff1) * this.Settings.AltitudeTicks;
             }
 
             // Calculate the Reciprocal Telescope coordinate
@@ -1243,13 +1243,13 @@ namespace ASCOM.EncoderDsc
             int azDiff2 = azTicksPrevious - azTicks;
             if (this.Settings.AzimuthTicks < 2 * Math.Abs(azDiff2))
             {
-                azDiff2 = this.Settings.AzimuthTicks - Math.Abs(azDiff2);
+                azDiff2 -= Math.Sign(azDiff2) * this.Settings.AzimuthTicks;
             }
 
             int altDiff2 = altTicksPrevious - altTicks;
             if(this.Settings.AltitudeTicks < 2 * Math.Abs(altDiff2))
             {
-                altDiff2 = this.Settings.AltitudeTicks - Math.Abs(altDiff2);
+                altDiff2 -= Math.Sign(altDiff2) * this.Settings.AltitudeTicks;
             }
 
             // Send the method informaiion back the way the main program wants to see it

@@ -73,6 +73,11 @@ namespace ASCOM.EncoderDsc.Tests
                 Sky.PointAt(box, Sky.Procyon, 25, -20);
                 telescope.SyncToCoordinates(Sky.Hours(Sky.Procyon), Sky.Degrees(Sky.Procyon));
                 Sky.AssertReads(telescope, Sky.Procyon);
+
+                // A correction across the encoder's zero
+                Sky.PointAt(box, Sky.Sadalmelik, -8, 20);
+                telescope.SyncToCoordinates(Sky.Hours(Sky.Sadalmelik), Sky.Degrees(Sky.Sadalmelik));
+                Sky.AssertReads(telescope, Sky.Sadalmelik);
                 telescope.Connected = false;
             }
         }

@@ -17,6 +17,8 @@ namespace ASCOM.EncoderDsc.Tests
         public static readonly double[] Sirius = { 1.767793094, -0.2917511770 };
         public static readonly double[] Capella = { 1.3818208020, 0.8028175190 };
         public static readonly double[] Procyon = { 2.0040815860, 0.0911934530 };
+        // Its azimuth counts lie just past the encoder's zero
+        public static readonly double[] Sadalmelik = { 5.784821066, -0.0055802053 };
 
         public static int AzimuthCounts(double[] a_star)
         {
