@@ -22,6 +22,7 @@ namespace ASCOM.EncoderDsc.Tests
                     telescope.Connected = true;
                 }
                 Assert.True(telescope.Connected);
+                Assert.Throws<System.Exception>(() => telescope.SetupDialog());
                 Assert.Contains("first alignment star", ui.Seen[2]);
                 Assert.Contains("Please choose the alignment star", ui.Seen[3]);
                 Assert.Contains("second alignment star", ui.Seen[4]);
@@ -107,7 +108,7 @@ namespace ASCOM.EncoderDsc.Tests
             }
         }
 
-        private static ICommProtocol Comm(Telescope a_telescope)
+        internal static ICommProtocol Comm(Telescope a_telescope)
         {
             System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
             object device = typeof(Telescope).GetField("m_encoderDscDevice", flags).GetValue(a_telescope);

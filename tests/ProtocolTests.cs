@@ -55,6 +55,21 @@ namespace ASCOM.EncoderDsc.Tests
         }
 
         [Fact]
+        public void ABadReplyDropsTheConnection()
+        {
+            // Six digits do not fit the reply's pattern
+            using (Box box = new Box(123456, 0))
+            {
+                ICommProtocol protocol = ProtocolFactory.GetProtocol("JMI NGC-MAX");
+                protocol.Port = Box.Port;
+                protocol.Connected = true;
+                int az, alt;
+                Assert.Throws<SerialCommandFailedException>(() => protocol.GetTicks(out az, out alt));
+                Assert.False(protocol.Connected);
+            }
+        }
+
+        [Fact]
         public void FactoryHandsEveryListedNameItsClassAndRefusesOthers()
         {
             foreach (string sName in ProtocolFactory.ProtocolNames)

@@ -34,6 +34,8 @@ namespace ASCOM.EncoderDsc.Tests
             Assert.Equal("Orion Intelliscope", Profiles.Get("InterfaceType"));
             Assert.Equal("COM5", Profiles.Get("Port"));
             Assert.Equal(-45.5, telescope.SiteLatitude);
+            // The new interface type is the one used at the next connect
+            Assert.IsType<IntelliscopeProtocol>(ConnectTests.Comm(telescope));
         }
 
         [Fact]

@@ -38,14 +38,16 @@ namespace ASCOM.EncoderDsc.Tests
                     shown = form;
                 }
             }
-            if (shown == null || m_answers.Count == 0)
+            if (shown == null)
             {
                 return;
             }
             m_answered.Add(shown);
             shown.VisibleChanged += Hidden;
             Seen.Add(shown.Text + ": " + MessageText(shown));
-            Action<Form> answer = m_answers.Dequeue();
+            // A window that the test did not expect is closed, so that the test fails rather than
+            // waits for ever
+            Action<Form> answer = (m_answers.Count > 0) ? m_answers.Dequeue() : (f => f.Close());
             shown.BeginInvoke(new MethodInvoker(delegate { answer(shown); }));
         }
 
