@@ -467,12 +467,12 @@ namespace ASCOM.EncoderDsc
                 this.m_comm.Port      = this.m_settings.Port;
                 this.m_comm.Connected = true;
 
-                // Align the scope
-                this.DoTwoStarAlignment();
-
-                // Zero the encoders
+                // Zero the encoders, so that an earlier sync does not shift the alignment readings
                 this.m_iAzSyncOffset  = 0;
                 this.m_iAltSyncOffset = 0;
+
+                // Align the scope
+                this.DoTwoStarAlignment();
 
                 // Not slewing upon first connect
                 this.m_bSlewing = false;

@@ -84,12 +84,14 @@ namespace ASCOM.EncoderDsc.Tests
         }
 
         [Fact]
-        public void DisconnectClosesThePortAndTheSavedStarsArePreselectedAtTheNextConnect()
+        public void DisconnectClosesThePortAndTheNextConnectAlignsAfreshOnTheSavedStars()
         {
             Sky.Profile();
             using (Box box = new Box(0, Sky.ReferenceAltitude))
             {
                 Telescope telescope = Sky.Connect(box);
+                Sky.PointAt(box, Sky.Procyon, 25, -20);
+                telescope.SyncToCoordinates(Sky.Hours(Sky.Procyon), Sky.Degrees(Sky.Procyon));
                 telescope.Connected = false;
                 Assert.False(Comm(telescope).Connected);
                 Assert.Throws<NotConnectedException>(() => telescope.Declination);
