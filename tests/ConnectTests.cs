@@ -96,14 +96,7 @@ namespace ASCOM.EncoderDsc.Tests
                 Assert.False(Comm(telescope).Connected);
                 Assert.Throws<NotConnectedException>(() => telescope.Declination);
 
-                box.Move(0, Sky.ReferenceAltitude);
-                using (new Ui(f => Ui.Press(f, "OK"),
-                              f => { box.Move(0, Sky.ReferenceAltitude - 100); Ui.Press(f, "OK"); },
-                              Sky.Choose(box, Sky.Sirius, null),
-                              Sky.Choose(box, Sky.Capella, null)))
-                {
-                    telescope.Connected = true;
-                }
+                Sky.Align(box, telescope, true);
                 Sky.PointAt(box, Sky.Procyon);
                 Sky.AssertReads(telescope, Sky.Procyon);
                 telescope.Connected = false;

@@ -65,14 +65,24 @@ namespace ASCOM.EncoderDsc.Tests
         public static Telescope Connect(Box a_box)
         {
             Telescope telescope = new Telescope();
+            Align(a_box, telescope, false);
+            return telescope;
+        }
+
+        /// <summary>
+        /// Connects the telescope from its reference position; with the stars preselected, each
+        /// star dialog is only confirmed.
+        /// </summary>
+        public static void Align(Box a_box, Telescope a_telescope, bool a_bStarsPreselected)
+        {
+            a_box.Move(0, ReferenceAltitude);
             using (new Ui(f => Ui.Press(f, "OK"),
                           f => { a_box.Move(0, ReferenceAltitude - 100); Ui.Press(f, "OK"); },
-                          Choose(a_box, Sirius, "Canis Major"),
-                          Choose(a_box, Capella, "Auriga")))
+                          Choose(a_box, Sirius, a_bStarsPreselected ? null : "Canis Major"),
+                          Choose(a_box, Capella, a_bStarsPreselected ? null : "Auriga")))
             {
-                telescope.Connected = true;
+                a_telescope.Connected = true;
             }
-            return telescope;
         }
 
         public static double Hours(double[] a_star)
