@@ -62,9 +62,10 @@ namespace ASCOM.Utilities
         private Dictionary<string, string> Read()
         {
             Dictionary<string, string> values = new Dictionary<string, string>();
-            if (File.Exists(FilePath))
+            string path = FilePath;
+            if (File.Exists(path))
             {
-                foreach (string line in File.ReadAllLines(FilePath))
+                foreach (string line in File.ReadAllLines(path))
                 {
                     string[] parts = line.Split('\t');
                     if (parts.Length == 3)
