@@ -13,6 +13,9 @@ namespace ASCOM.EncoderDsc
     [ComVisible(false)]
     public class SlewingFeedbackForm : Form
     {
+        // The visibility that VisibleChanged last told of
+        private bool m_bVisibleRaised;
+
         public SlewingFeedbackForm()
         {
             InitializeComponent();
@@ -53,6 +56,30 @@ namespace ASCOM.EncoderDsc
             else
             {
                 a_label.Text = a_iTicks.ToString();
+            }
+        }
+
+        /// <summary>
+        /// When a change of ShowInTaskbar has recreated the window's handle, as EncoderDscDevice
+        /// does between its slews, Mono's ShowDialog shows the form without raising
+        /// VisibleChanged. The event is raised here whenever the visibility really changes, and
+        /// only once for each change.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            if (Visible != m_bVisibleRaised)
+            {
+                OnVisibleChanged(EventArgs.Empty);
+            }
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible != m_bVisibleRaised)
+            {
+                m_bVisibleRaised = Visible;
+                base.OnVisibleChanged(e);
             }
         }
 

@@ -40,11 +40,27 @@ namespace ASCOM.EncoderDsc.Tests
                 Assert.False(telescope.Slewing);
                 Assert.False(window.IsDisposed);
 
-                // A synchronous slew returns when the window's button is pressed
-                using (new Ui(f => Ui.Press(f, "Stop Slewing")))
+                // A synchronous slew after the asynchronous ones follows the pushes too, and
+                // returns when the window's button is pressed. The checks run in the window's
+                // modal loop, so only their outcome is asserted here.
+                bool bFollowed = false;
+                using (new Ui(f =>
+                {
+                    try
+                    {
+                        box.Move(Sky.AzimuthCounts(Sky.Sirius) + 40, Sky.AltitudeCounts(Sky.Sirius) - 25);
+                        AssertToGo(f, 40, 25);
+                        bFollowed = telescope.Slewing;
+                    }
+                    finally
+                    {
+                        Ui.Press(f, "Stop Slewing");
+                    }
+                }))
                 {
                     telescope.SlewToCoordinates(Sky.Hours(Sky.Sirius), Sky.Degrees(Sky.Sirius));
                 }
+                Assert.True(bFollowed);
                 Assert.False(telescope.Slewing);
                 telescope.Connected = false;
             }
