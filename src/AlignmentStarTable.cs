@@ -168,7 +168,7 @@ namespace ASCOM.EncoderDsc
             constData = new ConstellationData(Properties.Resources.draco);
             constData.Name = "Draco";
             constData.StarList.Add(new AlignmentStar("Eltanin\r\ngamma Dra\r\n17h 57m 03.0s +51° 29' 20\"", 4.6995171760, 0.8986506390, new Point(39, 268), ELabelPosition.TopRight));
-            constData.StarList.Add(new AlignmentStar("Rastaban\r\nbeta Dra\r\n17h 30m 51.7s +52° 17' 16\"", 4.5852490160, 0.9215938800, new Point(74, 298), ELabelPosition.BottomRight));
+            constData.StarList.Add(new AlignmentStar("Rastaban\r\nbeta Dra\r\n17h 30m 51.7s +52° 17' 16\"", 4.5852490160, 0.9125938800, new Point(74, 298), ELabelPosition.BottomRight));
             constData.StarList.Add(new AlignmentStar("Altais\r\ndelta Dra\r\n19h 12m 29.9s +67° 42' 01\"", 5.0287226360, 1.1815927520, new Point(157, 96), ELabelPosition.TopRight));
             constData.StarList.Add(new AlignmentStar("zeta Dra\r\n17h 08m 47.8s +65° 41' 23\"", 4.4889722910, 1.1465019370, new Point(206, 224), ELabelPosition.TopRight));
             constData.StarList.Add(new AlignmentStar("Edasich\r\niota Dra\r\n15h 25m 21.0s +58° 53' 34\"", 4.0376010580, 1.0278728780, new Point(273, 362), ELabelPosition.TopLeft));

@@ -743,14 +743,14 @@ namespace ASCOM.EncoderDsc
                                   Math.Cos(initialEncAz - newEncAz) - num);
 
                 // Diverging becomes true once the mismatch drops. The first later step where it
-                // stops dropping ends the search and records that step's mismatch value.
+                // stops dropping ends the search and records that step's trial shift.
                 if (DecPos < UpDiff)
                 {
                     Diverging = true;
                 }
                 else if (Diverging)
                 {
-                    PositiveDecOffset = DecPos;
+                    PositiveDecOffset = temp;
                     PositiveDone = true;
                     break;
                 }
@@ -779,7 +779,7 @@ namespace ASCOM.EncoderDsc
                 }
                 else if (Diverging)
                 {
-                    NegativeDecOffset = DecPos;
+                    NegativeDecOffset = temp;
                     NegativeDone = true;
                     break;
                 }
@@ -806,6 +806,10 @@ namespace ASCOM.EncoderDsc
                     {
                         this.m_altOffset += NegativeDecOffset;
                     }
+                }
+                else
+                {
+                    this.m_altOffset += PositiveDecOffset;
                 }
             }
             else if(NegativeDone)

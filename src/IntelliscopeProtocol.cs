@@ -120,9 +120,8 @@ namespace ASCOM.EncoderDsc
                 
                 // String to receive result
                 string readAll = string.Empty;
-                // Exactly 14 bytes are read. The regex is unanchored, so the 13-character reply
-                // may sit anywhere within them.
-                for (int i = 0; i < 14;i++)
+                // Exactly 13 bytes are read, the whole reply.
+                for (int i = 0; i < 13;i++)
                 {
                     readAll += ((char)this.serialPort.ReadByte()).ToString();
                 }

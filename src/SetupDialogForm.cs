@@ -159,6 +159,7 @@ namespace ASCOM.EncoderDsc
                 // A saved interface name that is no longer in the protocol list falls back to the
                 // first entry.
                 interfaceCombo.SelectedIndex = 0;
+                m_sInterfaceType = interfaceCombo.Text;
             }
 
             azimuthEncoderTicksTextbox.Text = m_iAzimuthTicks.ToString();

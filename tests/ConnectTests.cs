@@ -38,6 +38,24 @@ namespace ASCOM.EncoderDsc.Tests
             }
         }
 
+        [Theory]
+        // Only the upward search finds the altitude correction
+        [InlineData(40)]
+        // Both searches find one, and the smaller is taken
+        [InlineData(-40)]
+        public void AlignmentCorrectsAnAltitudeReferenceThatIsOff(int a_iReferenceError)
+        {
+            Sky.Profile();
+            using (Box box = new Box(0, Sky.ReferenceAltitude))
+            {
+                Telescope telescope = new Telescope();
+                Sky.Align(box, telescope, false, a_iReferenceError);
+                Sky.PointAt(box, Sky.Procyon);
+                Sky.AssertReads(telescope, Sky.Procyon);
+                telescope.Connected = false;
+            }
+        }
+
         [Fact]
         public void CancelInAStepLeavesTheDriverDisconnectedWithThePortClosed()
         {

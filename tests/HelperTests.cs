@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ASCOM.EncoderDsc.Tests
@@ -35,6 +37,24 @@ namespace ASCOM.EncoderDsc.Tests
         {
             SDirectionCosines[] matrix = { Column(1, 2, 3), Column(2, 4, 6), Column(0, 1, 1) };
             Assert.Throws<DriverMathException>(() => EncoderDscAppHelper.InvertMatrix(matrix));
+        }
+
+        [Fact]
+        public void EachChartStarLiesWhereItsLabelSays()
+        {
+            Regex label = new Regex(@"(\d+)h (\d+)m ([\d.]+)s ([+-])(\d+)° (\d+)' (\d+)""");
+            foreach (ConstellationData chart in new AlignmentStarTable().ConstTable.Values)
+            {
+                foreach (AlignmentStar star in chart.StarList)
+                {
+                    GroupCollection g = label.Match(star.DisplayText).Groups;
+                    double dRightAscension = (int.Parse(g[1].Value) + int.Parse(g[2].Value) / 60.0 + double.Parse(g[3].Value, CultureInfo.InvariantCulture) / 3600.0) * Math.PI / 12.0;
+                    double dDeclination = (g[4].Value == "-" ? -1 : 1) * (int.Parse(g[5].Value) + int.Parse(g[6].Value) / 60.0 + int.Parse(g[7].Value) / 3600.0) * Math.PI / 180.0;
+                    // Within 20 arcseconds
+                    Assert.True(Math.Abs(dRightAscension - star.RightAscension) < 1e-4, star.DisplayText);
+                    Assert.True(Math.Abs(dDeclination - star.Declination) < 1e-4, star.DisplayText);
+                }
+            }
         }
 
         [Fact]

@@ -59,6 +59,16 @@ namespace ASCOM.EncoderDsc.Tests
                 Assert.Contains("'Sitech' is no longer supported", ui.Seen[0]);
             }
             Assert.Equal(ProtocolFactory.ProtocolNames[0], Profiles.Get("InterfaceType"));
+
+            // The setup window shows the first one too, and OK saves what it shows
+            Profiles.Reset("Port", "COM1");
+            ScopeSettings settings = new ScopeSettings(Profiles.DriverID);
+            settings.InterfaceType = "Sitech";
+            using (new Ui(f => Ui.Press(f, "OK")))
+            {
+                new SetupDialogForm(settings).ShowDialog();
+            }
+            Assert.Equal(ProtocolFactory.ProtocolNames[0], settings.InterfaceType);
         }
     }
 }

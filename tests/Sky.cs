@@ -70,14 +70,14 @@ namespace ASCOM.EncoderDsc.Tests
         }
 
         /// <summary>
-        /// Connects the telescope from its reference position; with the stars preselected, each
-        /// star dialog is only confirmed.
+        /// Connects the telescope from its reference position, or from one that many ticks off it
+        /// in altitude; with the stars preselected, each star dialog is only confirmed.
         /// </summary>
-        public static void Align(Box a_box, Telescope a_telescope, bool a_bStarsPreselected)
+        public static void Align(Box a_box, Telescope a_telescope, bool a_bStarsPreselected, int a_iReferenceError = 0)
         {
-            a_box.Move(0, ReferenceAltitude);
+            a_box.Move(0, ReferenceAltitude + a_iReferenceError);
             using (new Ui(f => Ui.Press(f, "OK"),
-                          f => { a_box.Move(0, ReferenceAltitude - 100); Ui.Press(f, "OK"); },
+                          f => { a_box.Move(0, ReferenceAltitude + a_iReferenceError - 100); Ui.Press(f, "OK"); },
                           Choose(a_box, Sirius, a_bStarsPreselected ? null : "Canis Major"),
                           Choose(a_box, Capella, a_bStarsPreselected ? null : "Auriga")))
             {

@@ -281,7 +281,7 @@ namespace ASCOM.EncoderDsc.EncoderBox
                     m_pending.RemoveAt(0);
                     int iAzimuth, iAltitude;
                     GetCounts(out iAzimuth, out iAltitude);
-                    Send(Encoding.ASCII.GetBytes(FormatCount(iAzimuth) + "\t" + FormatCount(iAltitude) + "\r"));
+                    Send(Encoding.ASCII.GetBytes(FormatCount(iAzimuth) + "\t" + FormatCount(iAltitude)));
                 }
                 else if (cCommand == 'y')
                 {
