@@ -48,8 +48,7 @@ namespace ASCOM.EncoderDsc.Tests
             Sky.Profile();
             using (Box box = new Box(0, Sky.ReferenceAltitude))
             {
-                Telescope telescope = new Telescope();
-                Sky.Align(box, telescope, false, a_iReferenceError);
+                Telescope telescope = Sky.Connect(box, a_iReferenceError);
                 Sky.PointAt(box, Sky.Procyon);
                 Sky.AssertReads(telescope, Sky.Procyon);
                 telescope.Connected = false;

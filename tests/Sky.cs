@@ -62,10 +62,10 @@ namespace ASCOM.EncoderDsc.Tests
         /// <summary>
         /// Connects with the two positioning steps and Sirius and Capella as alignment stars.
         /// </summary>
-        public static Telescope Connect(Box a_box)
+        public static Telescope Connect(Box a_box, int a_iReferenceError = 0)
         {
             Telescope telescope = new Telescope();
-            Align(a_box, telescope, false);
+            Align(a_box, telescope, false, a_iReferenceError);
             return telescope;
         }
 
