@@ -559,8 +559,8 @@ namespace ASCOM.EncoderDsc
             SDirectionCosines[] scopeCosines = new SDirectionCosines[3];
 
             // Store the encoder resolutions for later reference
-            this.m_dAzResolution  = (6.283185307 / (double) this.Settings.AzimuthTicks);
-            this.m_dAltResolution = (6.283185307 / (double) this.Settings.AltitudeTicks);
+            this.m_dAzResolution  = (EncoderDscAppHelper.TWOPI / (double) this.Settings.AzimuthTicks);
+            this.m_dAltResolution = (EncoderDscAppHelper.TWOPI / (double) this.Settings.AltitudeTicks);
 
             // Set the resolution in the Arduino
             this.m_comm.SetResolutions(this.m_settings.AzimuthTicks, this.m_settings.AltitudeTicks);
@@ -622,7 +622,7 @@ namespace ASCOM.EncoderDsc
                 // After any reversal, the first position is defined to sit at π on the altitude
                 // axis, so m_altOffset = π - initialAlt. For example, a reading of 1.2 rad gives
                 // an offset of about 1.94.
-                initialAlt = 6.283185307 - initialAlt;
+                initialAlt = EncoderDscAppHelper.TWOPI - initialAlt;
             }
 
             // Calculate the altitude offset
@@ -660,14 +660,14 @@ namespace ASCOM.EncoderDsc
             // If the encoder direction is reversed, modify the values accordingly
             if (this.m_settings.ReverseAzimuthTicks)
             {
-                initialEncAz = 6.283185307 - initialEncAz;
+                initialEncAz = EncoderDscAppHelper.TWOPI - initialEncAz;
             }
 
             // Compensate for the declination reversal and altitude offset
             // if it's enabled
             if (this.m_bReverseDeclination)
             {
-                initialEncAlt = 6.283185307 - initialEncAlt;
+                initialEncAlt = EncoderDscAppHelper.TWOPI - initialEncAlt;
             }
             initialEncAlt += this.m_altOffset;
 
@@ -694,19 +694,19 @@ namespace ASCOM.EncoderDsc
             // RA is moved back by the sidereal angle elapsed since the first star was recorded, so
             // both stars sit in the frame fixed at m_startTime. For example, 1 h elapsed gives
             // 1.002738 sidereal hours ≈ 0.2625 rad.
-            newAz  = selAlingStarDialog.RightAscension - EncoderDscAppHelper.HrsToRad(timeDiff.TotalHours * 1.002738);
+            newAz  = selAlingStarDialog.RightAscension - EncoderDscAppHelper.HrsToRad(timeDiff.TotalHours * EncoderDscAppHelper.SIDEREAL_PER_SOLAR);
             newAlt = selAlingStarDialog.Declination;
 
             // Compensate for a reveresed encoder direction
             if (this.Settings.ReverseAzimuthTicks)
             {
-                newEncAz = 6.283185307 - newEncAz;
+                newEncAz = EncoderDscAppHelper.TWOPI - newEncAz;
             }
 
             // Compensate for the declination reversal and altitude offset if it's enabled
             if (this.m_bReverseDeclination)
             {
-                newEncAlt = 6.283185307 - newEncAlt;
+                newEncAlt = EncoderDscAppHelper.TWOPI - newEncAlt;
             }
             newEncAlt += this.m_altOffset;
 
@@ -864,9 +864,9 @@ namespace ASCOM.EncoderDsc
             this.GetEncoderPos(out raTicks, out decTicks);
 
             // One full revolution of ticks is 2π, e.g. 2500 of 10000 ticks gives π/2.
-            a_dRightAscensionAngle = 6.283185307 *
+            a_dRightAscensionAngle = EncoderDscAppHelper.TWOPI *
                                      ((double) raTicks / (double) (this.m_settings.AzimuthTicks));
-            a_dDeclinationAngle    = 6.283185307 *
+            a_dDeclinationAngle    = EncoderDscAppHelper.TWOPI *
                                      ((double) decTicks / (double) (this.m_settings.AltitudeTicks));
         }
 
@@ -904,7 +904,7 @@ namespace ASCOM.EncoderDsc
             // Convert the angles to encoder ticks
             a_iRightAscensionTicks = (int)(a_dRightAscensionAngle *
                                            (double) this.Settings.AzimuthTicks /
-                                           6.283185307);
+                                           EncoderDscAppHelper.TWOPI);
             // The (int) cast truncates toward zero, so fractional ticks are dropped before
             // normalizing.
             a_iRightAscensionTicks = EncoderDscAppHelper.NormalizeTicks(
@@ -914,7 +914,7 @@ namespace ASCOM.EncoderDsc
             // Convert the angles to encoder ticks
             a_iDeclinationTicks = (int)(a_dDeclinationAngle *
                                            (double) this.Settings.AltitudeTicks /
-                                           6.283185307);
+                                           EncoderDscAppHelper.TWOPI);
             a_iDeclinationTicks = EncoderDscAppHelper.NormalizeTicks(
                                         a_iDeclinationTicks,
                                         this.Settings.AltitudeTicks);
@@ -1029,7 +1029,7 @@ namespace ASCOM.EncoderDsc
             // Flip the changed encoder direction angles back
             if (this.Settings.ReverseAzimuthTicks)
             {
-                encTicksAz = 6.283185307 - encTicksAz;
+                encTicksAz = EncoderDscAppHelper.TWOPI - encTicksAz;
             }
 
             // Compensate for the declination reversal
@@ -1037,7 +1037,7 @@ namespace ASCOM.EncoderDsc
             {
                 // Same steps as in alignment: flip the azimuth, flip the altitude, then add
                 // m_altOffset, in this order.
-                encTicksAlt = 6.283185307 - encTicksAlt;
+                encTicksAlt = EncoderDscAppHelper.TWOPI - encTicksAlt;
             }
 
             // Compensate for the declination axis offset (calculated on connect)
@@ -1052,7 +1052,7 @@ namespace ASCOM.EncoderDsc
                                                                    out dAzNew, out dAltNew);
 
             // Compensate for equatorial revolutions
-            dAzNew += EncoderDscAppHelper.HrsToRad(timeDiff.TotalHours * 1.002738);
+            dAzNew += EncoderDscAppHelper.HrsToRad(timeDiff.TotalHours * EncoderDscAppHelper.SIDEREAL_PER_SOLAR);
 
             // Round off to the next highest encoder resolution
             dAzNew  = this.m_dAzResolution *
@@ -1061,7 +1061,7 @@ namespace ASCOM.EncoderDsc
             // shift applied to the second star at alignment. Math.Floor snaps down to a whole
             // tick. For example, 1.0005 rad with a resolution of 0.000628 becomes 1592 ticks, ≈
             // 1.000283 rad.
-            dAzNew  = dAzNew % 6.283185307;
+            dAzNew  = dAzNew % EncoderDscAppHelper.TWOPI;
             dAltNew = this.m_dAltResolution *
                       Math.Floor(dAltNew / this.m_dAltResolution);
 
@@ -1128,7 +1128,7 @@ namespace ASCOM.EncoderDsc
                 az = Math.PI  + Math.Atan2(Math.Sin(hourAngle),
                                  Math.Cos(hourAngle) * Math.Sin(lat) -
                                     Math.Tan(dec) * Math.Cos(lat));
-                az  = az % 6.283185307;
+                az  = az % EncoderDscAppHelper.TWOPI;
                 alt = Math.Asin(Math.Sin(lat) * Math.Sin(dec) +
                                 Math.Cos(lat) * Math.Cos(dec) * Math.Cos(hourAngle));
             }
@@ -1172,7 +1172,7 @@ namespace ASCOM.EncoderDsc
             double dTargetRightAscension =
                 EncoderDscAppHelper.HrsToRad(
                     this.m_dTargetRightAscension -
-                    (timeDiff.TotalHours * 1.002738));
+                    (timeDiff.TotalHours * EncoderDscAppHelper.SIDEREAL_PER_SOLAR));
             SDirectionCosines skyCosines =
                 EncoderDscAppHelper.CoordsToCosines(dTargetRightAscension,
                                                     dTargetDeclination);
@@ -1189,13 +1189,13 @@ namespace ASCOM.EncoderDsc
             {
                 // This undoes UpdateRightAscensionDeclination in reverse order. There the
                 // reversals come before adding m_altOffset, so here the offset came off first.
-                dAz = 6.283185307 - dAz;
+                dAz = EncoderDscAppHelper.TWOPI - dAz;
             }
 
             // Compensate for the declination reversal
             if (this.m_bReverseDeclination)
             {
-                dAlt = 6.283185307 - dAlt;
+                dAlt = EncoderDscAppHelper.TWOPI - dAlt;
             }
 
             this.GetEncoderPosFromAngles(dAz, dAlt, out azTicks, out altTicks);
@@ -1220,7 +1220,7 @@ namespace ASCOM.EncoderDsc
             }
 
             // Calculate the Reciprocal Telescope coordinate
-            dAz = (dAz + Math.PI) % 6.283185307;
+            dAz = (dAz + Math.PI) % EncoderDscAppHelper.TWOPI;
             // Second candidate: azimuth turned by π and altitude mirrored about π, a pointing on
             // the other side of the axis.
             dAlt = Math.PI - dAlt;
