@@ -559,8 +559,8 @@ namespace ASCOM.EncoderDsc
             SDirectionCosines[] scopeCosines = new SDirectionCosines[3];
 
             // Store the encoder resolutions for later reference
-            this.m_dAzResolution  = (EncoderDscAppHelper.TWOPI / (double) this.Settings.AzimuthTicks);
-            this.m_dAltResolution = (EncoderDscAppHelper.TWOPI / (double) this.Settings.AltitudeTicks);
+            this.m_dAzResolution  = EncoderDscAppHelper.TWOPI / this.Settings.AzimuthTicks;
+            this.m_dAltResolution = EncoderDscAppHelper.TWOPI / this.Settings.AltitudeTicks;
 
             // Set the resolution in the Arduino
             this.m_comm.SetResolutions(this.m_settings.AzimuthTicks, this.m_settings.AltitudeTicks);
@@ -865,9 +865,9 @@ namespace ASCOM.EncoderDsc
 
             // One full revolution of ticks is 2π, e.g. 2500 of 10000 ticks gives π/2.
             a_dRightAscensionAngle = EncoderDscAppHelper.TWOPI *
-                                     ((double) raTicks / (double) (this.m_settings.AzimuthTicks));
+                                     ((double) raTicks / this.m_settings.AzimuthTicks);
             a_dDeclinationAngle    = EncoderDscAppHelper.TWOPI *
-                                     ((double) decTicks / (double) (this.m_settings.AltitudeTicks));
+                                     ((double) decTicks / this.m_settings.AltitudeTicks);
         }
 
         /// <summary>
@@ -903,7 +903,7 @@ namespace ASCOM.EncoderDsc
         {
             // Convert the angles to encoder ticks
             a_iRightAscensionTicks = (int)(a_dRightAscensionAngle *
-                                           (double) this.Settings.AzimuthTicks /
+                                           this.Settings.AzimuthTicks /
                                            EncoderDscAppHelper.TWOPI);
             // The (int) cast truncates toward zero, so fractional ticks are dropped before
             // normalizing.
@@ -913,7 +913,7 @@ namespace ASCOM.EncoderDsc
 
             // Convert the angles to encoder ticks
             a_iDeclinationTicks = (int)(a_dDeclinationAngle *
-                                           (double) this.Settings.AltitudeTicks /
+                                           this.Settings.AltitudeTicks /
                                            EncoderDscAppHelper.TWOPI);
             a_iDeclinationTicks = EncoderDscAppHelper.NormalizeTicks(
                                         a_iDeclinationTicks,
@@ -1021,8 +1021,7 @@ namespace ASCOM.EncoderDsc
             // Retrieve the current ticks from the encoders
             this.GetEncoderAngles(out encTicksAz, out encTicksAlt);
 
-            DateTime newTime = new DateTime();
-            newTime = DateTime.Now;
+            DateTime newTime = DateTime.Now;
             // Elapsed time since the first alignment star is turned into sidereal rotation below.
             System.TimeSpan timeDiff = newTime.Subtract(this.m_startTime);
 
@@ -1152,7 +1151,7 @@ namespace ASCOM.EncoderDsc
         {
 
             // Temporary RA, Dec variables
-            double dAz, dAlt, dAzPrevious, dAltPrevious;
+            double dAz, dAlt;
             // Result is the tick distance from the current reading to the target, taking the
             // cheaper of two equivalent pointings.
             int azTicks, altTicks, azTicksPrevious, altTicksPrevious;
@@ -1161,8 +1160,7 @@ namespace ASCOM.EncoderDsc
             this.GetEncoderPos(out azTicksPrevious, out altTicksPrevious);
 
             // Calculate the Sidereal time drift
-            DateTime newTime  = new DateTime();
-            newTime           = DateTime.Now;
+            DateTime newTime  = DateTime.Now;
             System.TimeSpan timeDiff = newTime.Subtract(this.m_startTime);
 
             // Generate the direction cosines for the sky
