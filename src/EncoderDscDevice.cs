@@ -552,11 +552,11 @@ namespace ASCOM.EncoderDsc
         {
             // Matrix representation of two cross-products of
             // two cosines - see remarks above
-            SDirectionCosines[] skyCosines = new SDirectionCosines[3];
+            SDirectionCosines[] scopeCosines = new SDirectionCosines[3];
             // Column 2 of each matrix is the cross product of columns 0 and 1. If the two
             // alignment stars coincide or are opposite, that product is zero and the matrix is
             // singular.
-            SDirectionCosines[] scopeCosines = new SDirectionCosines[3];
+            SDirectionCosines[] skyCosines = new SDirectionCosines[3];
 
             // Store the encoder resolutions for later reference
             this.m_dAzResolution  = EncoderDscAppHelper.TWOPI / this.Settings.AzimuthTicks;
@@ -827,25 +827,24 @@ namespace ASCOM.EncoderDsc
             // UpdateFindOffsets use the same value.
             newEncAlt     += this.m_altOffset;
 
-            // scopeCosines holds the star RA/Dec cosines and skyCosines holds the encoder cosines.
-            // InitMatrix takes them in that swapped order.
-            scopeCosines[0] = EncoderDscAppHelper.CoordsToCosines(initialAz,
+            // skyCosines holds the star RA/Dec cosines and scopeCosines holds the encoder cosines.
+            skyCosines[0]   = EncoderDscAppHelper.CoordsToCosines(initialAz,
                                                                   initialAlt);
-            skyCosines[0]   = EncoderDscAppHelper.CoordsToCosines(initialEncAz,
+            scopeCosines[0] = EncoderDscAppHelper.CoordsToCosines(initialEncAz,
                                                                   initialEncAlt);
 
-            scopeCosines[1] = EncoderDscAppHelper.CoordsToCosines(newAz,
+            skyCosines[1]   = EncoderDscAppHelper.CoordsToCosines(newAz,
                                                                   newAlt);
-            skyCosines[1]   = EncoderDscAppHelper.CoordsToCosines(newEncAz,
+            scopeCosines[1] = EncoderDscAppHelper.CoordsToCosines(newEncAz,
                                                                   newEncAlt);
 
-            scopeCosines[2] = EncoderDscAppHelper.CrossProduct(scopeCosines[0],
-                                                               scopeCosines[1]);
             skyCosines[2] = EncoderDscAppHelper.CrossProduct(skyCosines[0],
                                                              skyCosines[1]);
+            scopeCosines[2] = EncoderDscAppHelper.CrossProduct(scopeCosines[0],
+                                                               scopeCosines[1]);
 
             // Invert the matrix
-            this.InitMatrix(skyCosines, scopeCosines);
+            this.InitMatrix(scopeCosines, skyCosines);
 
             // The driver is now connected to the telescope
             m_bConnected = true;
