@@ -631,11 +631,11 @@ namespace ASCOM.EncoderDsc
             this.m_altOffset = Math.PI - initialAlt;
 
             // Step Three - Get the encoder and equatorial position of the first alignment star
-            SelectAlignmentStarDialogForm selAlingStarDialog =
+            SelectAlignmentStarDialogForm selAlignStarDialog =
                 new SelectAlignmentStarDialogForm(this.m_settings);
             // One dialog instance serves both stars, and the flag switches it between them.
-            selAlingStarDialog.IsFirstAlignmentStar = true;
-            if (selAlingStarDialog.ShowDialog() == DialogResult.Cancel)
+            selAlignStarDialog.IsFirstAlignmentStar = true;
+            if (selAlignStarDialog.ShowDialog() == DialogResult.Cancel)
             {
                 throw new ConnectionCanceledException(
                     "Connection canceled by the user.");
@@ -645,10 +645,10 @@ namespace ASCOM.EncoderDsc
             this.m_startTime = DateTime.Now;
             
             // Record RA and Declination of the first alignment star
-            initialAz  = selAlingStarDialog.RightAscension;
+            initialAz  = selAlignStarDialog.RightAscension;
             // From here initialAz and initialAlt are reused to hold the first star's RA and Dec in
             // radians, no longer encoder angles.
-            initialAlt = selAlingStarDialog.Declination;
+            initialAlt = selAlignStarDialog.Declination;
 
             // Retreive the encoder angle settings
             double initialEncAz, initialEncAlt;
@@ -672,8 +672,8 @@ namespace ASCOM.EncoderDsc
             initialEncAlt += this.m_altOffset;
 
             // Step Four - Get the encoder and equatorial position of the second alignment star
-            selAlingStarDialog.IsFirstAlignmentStar = false;
-            if (selAlingStarDialog.ShowDialog() == DialogResult.Cancel)
+            selAlignStarDialog.IsFirstAlignmentStar = false;
+            if (selAlignStarDialog.ShowDialog() == DialogResult.Cancel)
             {
                 throw new ConnectionCanceledException(
                     "Connection canceled by the user.");
@@ -686,16 +686,16 @@ namespace ASCOM.EncoderDsc
             this.GetEncoderAngles(out newEncAz, out newEncAlt);
                         
             // Record the time the second reading was taken
-            DateTime newStarlReading = DateTime.Now;
+            DateTime newStarReading = DateTime.Now;
 
             // Calculate the RA difference
-            System.TimeSpan timeDiff = newStarlReading.Subtract(this.m_startTime);
+            System.TimeSpan timeDiff = newStarReading.Subtract(this.m_startTime);
 
             // RA is moved back by the sidereal angle elapsed since the first star was recorded, so
             // both stars sit in the frame fixed at m_startTime. For example, 1 h elapsed gives
             // 1.002738 sidereal hours ≈ 0.2625 rad.
-            newAz  = selAlingStarDialog.RightAscension - EncoderDscAppHelper.HrsToRad(timeDiff.TotalHours * EncoderDscAppHelper.SIDEREAL_PER_SOLAR);
-            newAlt = selAlingStarDialog.Declination;
+            newAz  = selAlignStarDialog.RightAscension - EncoderDscAppHelper.HrsToRad(timeDiff.TotalHours * EncoderDscAppHelper.SIDEREAL_PER_SOLAR);
+            newAlt = selAlignStarDialog.Declination;
 
             // Compensate for a reveresed encoder direction
             if (this.Settings.ReverseAzimuthTicks)
@@ -715,20 +715,21 @@ namespace ASCOM.EncoderDsc
 
             int i;
 
-            double UpDiff, DecPos, temp;
+            double LastMismatch, TrialMismatch, TrialOffset;
             double PositiveDecOffset = 0.0, NegativeDecOffset = 0.0;
-            bool Diverging = false;
+            bool Converging = false;
             bool PositiveDone = false, NegativeDone = false;
 
-            // num is the cosine of the angular separation of the two stars from their RA and Dec.
-            // UpDiff below compares it with the same quantity computed from the encoder angles.
-            double num = Math.Sin(initialAlt) * Math.Sin(newAlt) +
-                         Math.Cos(initialAlt) * Math.Cos(newAlt) * Math.Cos(initialAz - newAz);
+            // starSeparationCosine is the cosine of the angular separation of the two stars from
+            // their RA and Dec. LastMismatch below compares it with the same quantity computed
+            // from the encoder angles.
+            double starSeparationCosine = Math.Sin(initialAlt) * Math.Sin(newAlt) +
+                                          Math.Cos(initialAlt) * Math.Cos(newAlt) * Math.Cos(initialAz - newAz);
 
             // Let's try solving this to see if we can reduce the arcminutes a little more
-            UpDiff = Math.Abs(Math.Sin(initialEncAlt) * Math.Sin(newEncAlt) +
-                              Math.Cos(initialEncAlt) * Math.Cos(newEncAlt) *
-                              Math.Cos(initialEncAz - newEncAz) - num);
+            LastMismatch = Math.Abs(Math.Sin(initialEncAlt) * Math.Sin(newEncAlt) +
+                                    Math.Cos(initialEncAlt) * Math.Cos(newEncAlt) *
+                                    Math.Cos(initialEncAz - newEncAz) - starSeparationCosine);
 
             // Search up to 30 degrees in steps of one arcminute
             i = 1;
@@ -736,54 +737,54 @@ namespace ASCOM.EncoderDsc
             // arcminutes, just under 30 degrees.
             while(i < 1800)
             {
-                temp = i * Math.PI / 10800.0;
+                TrialOffset = i * Math.PI / 10800.0;
 
-                DecPos = Math.Abs(Math.Sin(initialEncAlt + temp) * Math.Sin(newEncAlt + temp) +
-                                  Math.Cos(initialEncAlt + temp) * Math.Cos(newEncAlt + temp) *
-                                  Math.Cos(initialEncAz - newEncAz) - num);
+                TrialMismatch = Math.Abs(Math.Sin(initialEncAlt + TrialOffset) * Math.Sin(newEncAlt + TrialOffset) +
+                                         Math.Cos(initialEncAlt + TrialOffset) * Math.Cos(newEncAlt + TrialOffset) *
+                                         Math.Cos(initialEncAz - newEncAz) - starSeparationCosine);
 
-                // Diverging becomes true once the mismatch drops. The first later step where it
+                // Converging becomes true once the mismatch drops. The first later step where it
                 // stops dropping ends the search and records that step's trial shift.
-                if (DecPos < UpDiff)
+                if (TrialMismatch < LastMismatch)
                 {
-                    Diverging = true;
+                    Converging = true;
                 }
-                else if (Diverging)
+                else if (Converging)
                 {
-                    PositiveDecOffset = temp;
+                    PositiveDecOffset = TrialOffset;
                     PositiveDone = true;
                     break;
                 }
-                UpDiff = DecPos;
+                LastMismatch = TrialMismatch;
 
                 i++;
             }
 
-            UpDiff = Math.Abs(Math.Sin(initialEncAlt) * Math.Sin(newEncAlt) +
-                              Math.Cos(initialEncAlt) * Math.Cos(newEncAlt) *
-                              Math.Cos(initialEncAz - newEncAz) - num);
+            LastMismatch = Math.Abs(Math.Sin(initialEncAlt) * Math.Sin(newEncAlt) +
+                                    Math.Cos(initialEncAlt) * Math.Cos(newEncAlt) *
+                                    Math.Cos(initialEncAz - newEncAz) - starSeparationCosine);
             i = -1;
-            Diverging = false;
+            Converging = false;
             // Same search in the negative direction, starting again from the unshifted mismatch.
             while (i > -1800)
             {
-                temp = i * Math.PI / 10800.0;
+                TrialOffset = i * Math.PI / 10800.0;
 
-                DecPos = Math.Abs(Math.Sin(initialEncAlt + temp) * Math.Sin(newEncAlt + temp) +
-                                  Math.Cos(initialEncAlt + temp) * Math.Cos(newEncAlt + temp) *
-                                  Math.Cos(initialEncAz - newEncAz) - num);
+                TrialMismatch = Math.Abs(Math.Sin(initialEncAlt + TrialOffset) * Math.Sin(newEncAlt + TrialOffset) +
+                                         Math.Cos(initialEncAlt + TrialOffset) * Math.Cos(newEncAlt + TrialOffset) *
+                                         Math.Cos(initialEncAz - newEncAz) - starSeparationCosine);
 
-                if (DecPos < UpDiff)
+                if (TrialMismatch < LastMismatch)
                 {
-                    Diverging = true;
+                    Converging = true;
                 }
-                else if (Diverging)
+                else if (Converging)
                 {
-                    NegativeDecOffset = temp;
+                    NegativeDecOffset = TrialOffset;
                     NegativeDone = true;
                     break;
                 }
-                UpDiff = DecPos;
+                LastMismatch = TrialMismatch;
 
                 i--;
             }
