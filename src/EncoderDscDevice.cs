@@ -427,8 +427,8 @@ namespace ASCOM.EncoderDsc
             // stored offsets. GetEncoderPos subtracts those offsets, so afterwards this pointing
             // reads as the target. The timer is off while the offsets change so that no update
             // reads them half-changed.
-            int a_iCurrentAzSyncOffset,
-                a_iCurrentAltSyncOffset;
+            int iCurrentAzSyncOffset,
+                iCurrentAltSyncOffset;
 
             if (!this.m_bTargetRightAscensionSet || !this.m_bTargetDeclinationSet)
             {
@@ -440,12 +440,12 @@ namespace ASCOM.EncoderDsc
             this.m_timer.Enabled = false;
 
             // Determine the current sync offset values
-            this.UpdateFindOffsets(out a_iCurrentAzSyncOffset,
-                                   out a_iCurrentAltSyncOffset);
+            this.UpdateFindOffsets(out iCurrentAzSyncOffset,
+                                   out iCurrentAltSyncOffset);
 
             // Add the current offsets to the existing offsets
-            this.m_iAzSyncOffset  += a_iCurrentAzSyncOffset;
-            this.m_iAltSyncOffset += a_iCurrentAltSyncOffset;
+            this.m_iAzSyncOffset  += iCurrentAzSyncOffset;
+            this.m_iAltSyncOffset += iCurrentAltSyncOffset;
 
             // Enable the UpdatePositions event
             this.m_timer.Enabled = true;
@@ -1016,10 +1016,10 @@ namespace ASCOM.EncoderDsc
         /// </summary>
         private void UpdateRightAscensionDeclination()
         {
-            double dAzNew, dAltNew, encTicksAz, encTicksAlt;
+            double dAzNew, dAltNew, encAz, encAlt;
 
-            // Retrieve the current ticks from the encoders
-            this.GetEncoderAngles(out encTicksAz, out encTicksAlt);
+            // Retrieve the current angles from the encoders
+            this.GetEncoderAngles(out encAz, out encAlt);
 
             DateTime newTime = DateTime.Now;
             // Elapsed time since the first alignment star is turned into sidereal rotation below.
@@ -1028,7 +1028,7 @@ namespace ASCOM.EncoderDsc
             // Flip the changed encoder direction angles back
             if (this.Settings.ReverseAzimuthTicks)
             {
-                encTicksAz = EncoderDscAppHelper.TWOPI - encTicksAz;
+                encAz = EncoderDscAppHelper.TWOPI - encAz;
             }
 
             // Compensate for the declination reversal
@@ -1036,15 +1036,15 @@ namespace ASCOM.EncoderDsc
             {
                 // Same steps as in alignment: flip the azimuth, flip the altitude, then add
                 // m_altOffset, in this order.
-                encTicksAlt = EncoderDscAppHelper.TWOPI - encTicksAlt;
+                encAlt = EncoderDscAppHelper.TWOPI - encAlt;
             }
 
             // Compensate for the declination axis offset (calculated on connect)
-            encTicksAlt += this.m_altOffset;
+            encAlt += this.m_altOffset;
 
             // Convert the encoder angles to sky cosines
-            SDirectionCosines encCosines = EncoderDscAppHelper.CoordsToCosines(encTicksAz,
-                                                                              encTicksAlt);
+            SDirectionCosines encCosines = EncoderDscAppHelper.CoordsToCosines(encAz,
+                                                                              encAlt);
 
             // Convert the resulting cosines into Right Ascension and Declination Coordinates
             EncoderDscAppHelper.CosinesToCoords(this.GetSkyCosines(encCosines),
