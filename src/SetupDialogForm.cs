@@ -74,27 +74,24 @@ namespace ASCOM.EncoderDsc
             nameLabel.Text = "Digital Setting Circles v" + Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             // Find serial ports
-            Match m;
-            string s;
             foreach (String sPort in SerialPort.GetPortNames())
             {
                 // Keeps the first run of digits after any non-digit prefix and rebuilds the name
                 // as "COM" plus those digits, e.g. "COM12x" becomes "COM12".
                 Regex r = new Regex(@"[^0-9]*(?<sNum>\d*)");
-                m = r.Match(sPort);
+                Match m = r.Match(sPort);
                 if (m.Success)
                 {
-                    s = m.Groups["sNum"].Value;
-                    portCombo.Items.Add("COM" + s);
+                    portCombo.Items.Add("COM" + m.Groups["sNum"].Value);
                 }
             }
             // Nothing is preselected; SetData sets the port text from the saved settings.
             portCombo.SelectedIndex = -1;
 
             // Find valid protocols
-            foreach (String s1 in ProtocolFactory.ProtocolNames)
+            foreach (String sProtocol in ProtocolFactory.ProtocolNames)
             {
-                interfaceCombo.Items.Add(s1);
+                interfaceCombo.Items.Add(sProtocol);
             }
             interfaceCombo.SelectedIndex = -1;
         }
