@@ -62,16 +62,13 @@ namespace ASCOM.EncoderDsc
         /// <summary>
         /// When a change of ShowInTaskbar has recreated the window's handle, as EncoderDscDevice
         /// does between its slews, Mono's ShowDialog shows the form without raising
-        /// VisibleChanged. The event is raised here whenever the visibility really changes, and
-        /// only once for each change.
+        /// VisibleChanged. The event is raised here; OnVisibleChanged passes it on only when the
+        /// visibility really changed, so each change is told once.
         /// </summary>
         protected override void SetVisibleCore(bool value)
         {
             base.SetVisibleCore(value);
-            if (Visible != m_bVisibleRaised)
-            {
-                OnVisibleChanged(EventArgs.Empty);
-            }
+            OnVisibleChanged(EventArgs.Empty);
         }
 
         protected override void OnVisibleChanged(EventArgs e)
